@@ -319,13 +319,9 @@ public class WeRec_Android_Bind : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Searches for a lowercase "werec" prefix, while InitializeRenderCamera names the cameras
-	/// "WeRec…"; GameObject.Find is case-sensitive.
-	/// </summary>
 	public static void SetRenderCameraEnabled(string type,bool flag){
 		if(type.Equals("Pre") || type.Equals("Post")){
-			GameObject cameraObject = GameObject.Find("werec"+type+"Camera");
+			GameObject cameraObject = GameObject.Find("WeRec"+type+"Camera");
 
 			if (cameraObject != null)
 			{

@@ -279,12 +279,9 @@ public class WeRec_Android_Customize : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Looks for lowercase "werec" names; Find is case-sensitive.
-	/// </summary>
 	public static void SetRenderCameraEnabled(string type,bool flag){
 		if(type.Equals("Pre") || type.Equals("Post")){
-			GameObject cameraObject = GameObject.Find("werec"+type+"Camera");
+			GameObject cameraObject = GameObject.Find("WeRec"+type+"Camera");
 
 			if (cameraObject != null)
 			{
