@@ -25,3 +25,10 @@ namespace Foundation
         Custom
     }
 }
+
+namespace Foundation
+{
+    public class Task { }
+
+    public class Task<T> { }
+}

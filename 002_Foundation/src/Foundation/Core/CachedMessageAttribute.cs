@@ -1,0 +1,9 @@
+using System;
+
+namespace Foundation.Core
+{
+    public class CachedMessageAttribute : Attribute
+    {
+        public bool OnePerType { get; set; }
+    }
+}

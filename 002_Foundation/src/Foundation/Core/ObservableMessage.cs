@@ -1,0 +1,4 @@
+namespace Foundation.Core
+{
+    public class ObservableMessage { }
+}

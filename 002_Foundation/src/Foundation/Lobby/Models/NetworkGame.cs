@@ -1,0 +1,4 @@
+namespace Foundation.Lobby.Models
+{
+    public class NetworkGame { }
+}
