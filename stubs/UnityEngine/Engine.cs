@@ -44,7 +44,7 @@ namespace UnityEngine
         static void Write(string level, object message)
         {
             string line = level + (message == null ? "Null" : message.ToString());
-            Host.Log.Add(line);
+            lock (Host.Log) Host.Log.Add(line); // Unity's Debug.Log may be called from any thread
             Console.WriteLine(line);
         }
         public static void Log(object message) { Write("", message); }
@@ -127,7 +127,7 @@ namespace UnityEngine
 
         internal void Step()
         {
-            progress = 0.9f * Math.Min(++frames, Host.LoadFrames) / Host.LoadFrames;
+            progress = ++frames >= Host.LoadFrames ? 0.9f : 0.9f * frames / Host.LoadFrames;
         }
 
         internal void Finish()
@@ -152,8 +152,14 @@ namespace UnityEngine
             Object asset;
             return Host.resources.TryGetValue(path, out asset) ? asset : null;
         }
-        public static Object Load(string path, Type type) { Object o = Load(path); return type.IsInstanceOfType(o) ? o : null; }
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
+        // A prefab loaded as a component type gives that component of the prefab.
+        public static Object Load(string path, Type type)
+        {
+            Object o = Load(path);
+            if (o is GameObject g && typeof(Component).IsAssignableFrom(type)) return g.GetComponent(type);
+            return type.IsInstanceOfType(o) ? o : null;
+        }
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
     }
 
     public class RenderTexture : Texture { }
