@@ -51,11 +51,11 @@ public class GameStateSerialUnique : GameStateUnique
     /// </summary>
     public void PrevGameState()
     {
-        currentStateIndex--;
         if (Loop && !CanPrevious())
         {
             currentStateIndex = sortedStates.Count;
         }
+        currentStateIndex--;
         EnterGameState(currentStateIndex);
     }
 

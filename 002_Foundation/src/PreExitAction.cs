@@ -6,6 +6,11 @@ using UnityEngine;
 public class PreExitAction : EnterGameStateAction
 {
     public float DelayTime;
+
+    protected override void OnEnter()
+    {
+    }
+
     /// <summary>
     /// Escape quits the app. Otherwise the state switches once DelayTime seconds have passed since
     /// entering.

@@ -7,7 +7,7 @@ public class PromptAction : GameStateAction
     protected override void OnEnter()
     {
         // A non-empty LastPromptMsg overrides the configured message.
-        UnitySingleton<PromptManager>.Instance.ShowMsg(ActivateHelper.LastPromptMsg != string.Empty ? ActivateHelper.LastPromptMsg : msg);
+        UnitySingleton<PromptManager>.Instance.ShowMsg(!string.IsNullOrEmpty(ActivateHelper.LastPromptMsg) ? ActivateHelper.LastPromptMsg : msg);
     }
 
     protected override void OnLeave()
