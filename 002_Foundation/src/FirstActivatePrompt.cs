@@ -14,6 +14,7 @@ public class FirstActivatePrompt : LoadLevelOnClick
     public override void OnPointerClick(PointerEventData eventData)
     {
         base.OnPointerClick(eventData);
+        StartCoroutine("Prompting");
     }
 
     /// <summary>

@@ -58,7 +58,7 @@ public class LoadLevelManager : UnitySingleton<LoadLevelManager>
 			return;
 		}
 		
-		if (!ForceDisplayProcess && asyncOperation != null && asyncOperation.progress >= 1) {
+		if (!ForceDisplayProcess && asyncOperation != null && asyncOperation.progress >= 0.9f) {
 			displayProgress = 1;
 		}
 		
