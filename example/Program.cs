@@ -4,13 +4,14 @@ using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
 
-static class Program
+static partial class Program
 {
     static void Main()
     {
         Host.Reset();
         Host.Platform = RuntimePlatform.Android;
         RecordingScreen();
+        ArCards();
         Host.Quit();
     }
 

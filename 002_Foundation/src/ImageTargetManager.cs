@@ -17,6 +17,7 @@ public class ImageTargetManager : MonoBehaviour {
 	protected DataSet dataSet;
 	
 	void Start () {
+		LoadDataSet (dataSetPath, DataSet.StorageType.STORAGE_APPRESOURCE);
 		StartCoroutine("Loading");
 	}
 	
