@@ -36,7 +36,6 @@ namespace UnityEngine
             get { return activeSelfField && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
         public string tag = "Untagged";
-        public int layer;
 
         public void SetActive(bool value)
         {
@@ -118,15 +117,6 @@ namespace UnityEngine
                 foreach (Transform child in transform.Children()) found.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
             }
             return found.ToArray();
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
         }
 
         public static GameObject Find(string name)

@@ -13,7 +13,7 @@ namespace UnityEngine
         static readonly List<GameObject> roots = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(Object obj, float at)> pendingDestroy = new List<(Object, float)>();
-        static readonly List<(MonoBehaviour owner, string method, float at, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
+        static readonly List<(MonoBehaviour owner, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
@@ -110,9 +110,7 @@ namespace UnityEngine
             foreach (var inv in invokes.Where(i => i.at <= Time.time + 1e-5f).ToList())
             {
                 invokes.Remove(inv);
-                if (inv.owner == null) continue;
-                if (inv.repeat >= 0) invokes.Add((inv.owner, inv.method, inv.at + inv.repeat, inv.repeat));
-                Invoke(inv.owner, inv.method, null);
+                if (inv.owner != null) Invoke(inv.owner, inv.method, null);
             }
             foreach (Behaviour b in LiveBehaviours().ToList()) if (b.started && b.isActiveAndEnabled) Call(b, "LateUpdate");
             foreach (Camera cam in LiveBehaviours().OfType<Camera>().Where(c => c.isActiveAndEnabled).OrderBy(c => c.depth).ToList())
@@ -310,17 +308,9 @@ namespace UnityEngine
             coroutines.Remove(c);
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float delay)
         {
-            invokes.Add((owner, method, Time.time + delay, repeat));
-        }
-        internal static void CancelInvokes(MonoBehaviour owner, string method)
-        {
-            invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(i => i.owner == (object)owner && i.method == method);
+            invokes.Add((owner, method, Time.time + delay));
         }
     }
 }
