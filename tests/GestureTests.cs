@@ -49,7 +49,7 @@ public class GestureTests
         Pinch(25);
         Pinch(25, 3);
         Host.RunSeconds(0.2f);
-        Near(324, dog.transform.localEulerAngles.y);
+        Near(144, dog.transform.localEulerAngles.y); // the midpoint 0.5 less 0.1
         Near(3.5f, dog.transform.localScale.x); // BaseScale 2 x (1 + 0.25 x 2 x MaxScale)
         Assert.Contains("InteractionManager OnPinch", Host.Log);
 
@@ -57,7 +57,7 @@ public class GestureTests
         Host.RunFrames(1);
         Drag(16, 0, P.Ended);
         Host.RunFrames(1);
-        Near(324 - 3.048f, dog.transform.localEulerAngles.y); // 0.254 cm x 360 per s, one frame
+        Near(144 - 3.048f, dog.transform.localEulerAngles.y); // 0.254 cm x 360 per s, one frame
 
         sliders.RotationSlider.value = 0.25f;
         Host.RunSeconds(0.2f);
@@ -162,8 +162,7 @@ public class GestureTests
         Near(1.5f, dog.transform.localScale.x);
 
         Swipe(D.Left);
-        Swipe(D.Left);
-        Assert.Equal(-1, dog.CurrentRotationYValue); // 1.4 jumps to the other end
+        Assert.Equal(-1, dog.CurrentRotationYValue); // 0.5 + 0.7 jumps to the other end
         Swipe(D.Left);
         Near(-0.3f, dog.CurrentRotationYValue);
 
@@ -172,6 +171,7 @@ public class GestureTests
         Assert.Equal(0.25f, dog.CurrentScaleValue);
         dog.gameObject.SetActive(true);
         Assert.Equal(Vector3.one * 2, dog.transform.localScale);
+        Assert.Equal(0.5f, dog.CurrentRotationYValue);
         Pinch(25);
         Assert.Equal(0.75f, dog.CurrentScaleValue);
     }

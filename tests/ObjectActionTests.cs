@@ -37,10 +37,11 @@ public class ObjectActionTests
         var show = Act<ActiveGameObjectAction>("A");
         show.TargetObjects = new[] { target };
         show.DelayShow = 0.5f;
-        var label = new GameObject("Label").AddComponent<Text>();
+        var spin = new GameObject("Spin").AddComponent<AutoRotate>();
+        spin.eulerAngles = Vector3.up;
         var off = Act<DisableCompentAction>("A");
-        off.BehaviourObject = label.gameObject;
-        off.BehaviourName = "Text";
+        off.BehaviourObject = spin.gameObject;
+        off.BehaviourName = "AutoRotate";
         var fog = Act<FogActiveAction>("A");
         fog.enable = fog.resetWhenExit = true;
         var image = new GameObject("Image").AddComponent<Image>();
@@ -54,15 +55,17 @@ public class ObjectActionTests
         Assert.False(model.gameObject.activeSelf);
 
         Go("A");
+        float turned = spin.transform.localEulerAngles.y;
         Host.RunSeconds(0.4f);
         Assert.False(target.activeSelf);
-        Assert.True(!label.enabled && RenderSettings.fog && image.sprite == s1);
+        Assert.True(!spin.enabled && RenderSettings.fog && image.sprite == s1);
+        Assert.Equal(turned, spin.transform.localEulerAngles.y); // a disabled behaviour gets no FixedUpdate
         Host.RunSeconds(0.2f);
         Assert.True(target.activeSelf);
 
         Go("Model");
         Assert.True(model.gameObject.activeSelf);
-        Assert.True(!target.activeSelf && label.enabled && !RenderSettings.fog && image.sprite == s0);
+        Assert.True(!target.activeSelf && spin.enabled && !RenderSettings.fog && image.sprite == s0);
         Go("Idle");
         Assert.False(model.gameObject.activeSelf);
     }

@@ -183,6 +183,10 @@ public class SceneLoadingTests
         Assert.True(items[1]);
         Host.RunSeconds(0.2f);
         Assert.True(items[1] == null && items[2]);
+
+        help.GetComponent<GameState>().Leave(); // the item named like its state goes, the state stays
+        Host.RunFrames(1);
+        Assert.True(items[2] == null && help);
     }
 
     [Fact]

@@ -136,6 +136,9 @@ public class TrackingTests
         Assert.Equal(freeze.UnFreezeSprite, button.GetComponent<Image>().sprite);
         Assert.Equal(m.ARCameraParent, m.ARCameraChild.parent);
         Assert.Equal(Vector3.zero, m.ARCameraChild.localPosition);
+        Host.RunSeconds(0.2f); // the loss while frozen is reset once auto-lost is back
+        Assert.False(Active("Tracking/Apple"));
+        Assert.True(Active("Tracking"));
 
         Host.Click(button);
         Card("Apple").SetStatus(TrackableBehaviour.Status.TRACKED);

@@ -96,7 +96,7 @@ public class ModelController : MonoBehaviour
         // Each enable resets to the neutral midpoint, matching the slider defaults.
         CurrentRotationValue = 0.5f;
         CurrentRotationXValue = 0.5f;
-        CurrentRotationValue = 0.5f;
+        CurrentRotationYValue = 0.5f;
         CurrentRotationZValue = 0.5f;
         CurrentScaleValue = 0.5f;
 

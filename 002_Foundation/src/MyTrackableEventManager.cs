@@ -57,7 +57,7 @@ public class MyTrackableEventManager : UnitySingleton<MyTrackableEventManager>
 
 	void Update ()
 	{
-		if (!IsAutoLost || !isLost || ResetDelayTime > 0) {
+		if (!IsAutoLost || !isLost || ResetDelayTime < 0) {
 			return;
 		}
 

@@ -7,7 +7,7 @@ public class SceneManager : UnitySingleton<SceneManager>
 {
 	public void DestorySceneItem (string sceneName)
 	{
-		GameObject sceneItem = GameObject.Find (sceneName);
+		GameObject sceneItem = GameObject.Find ("/" + sceneName);
 		if (sceneItem != null) {
 			Debug.Log ("DestorySceneItem:" + sceneName);
 			Destroy (sceneItem);

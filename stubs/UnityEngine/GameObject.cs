@@ -119,9 +119,17 @@ namespace UnityEngine
             return found.ToArray();
         }
 
+        // A leading "/" finds root objects only; a name with "/" is a path from parent to child.
         public static GameObject Find(string name)
         {
-            return Host.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+            string[] path = name.TrimStart('/').Split(new[] { '/' }, 2);
+            foreach (GameObject g in Host.SceneObjects())
+            {
+                if (g.name != path[0] || (name.StartsWith("/") && g.transform.parent != null)) continue;
+                Transform t = path.Length == 1 ? g.transform : g.transform.Find(path[1]);
+                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+            }
+            return null;
         }
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }

@@ -101,7 +101,7 @@ namespace UnityEngine
             while (Time.fixedTime + Time.fixedDeltaTime <= Time.time + 1e-5f && Time.timeScale > 0)
             {
                 Time.StepFixed();
-                foreach (Behaviour b in LiveBehaviours().ToList()) if (b.started) Call(b, "FixedUpdate");
+                foreach (Behaviour b in LiveBehaviours().ToList()) if (b.started && b.isActiveAndEnabled) Call(b, "FixedUpdate");
                 Resume(1);
             }
             foreach (Behaviour b in LiveBehaviours().ToList()) if (b.started && b.isActiveAndEnabled) Call(b, "Update");
