@@ -101,10 +101,10 @@ namespace UnityEngine
             while (Time.fixedTime + Time.fixedDeltaTime <= Time.time + 1e-5f && Time.timeScale > 0)
             {
                 Time.StepFixed();
-                foreach (Behaviour b in LiveBehaviours().ToList()) if (b.started && b.isActiveAndEnabled) Call(b, "FixedUpdate");
+                SendToStarted("FixedUpdate");
                 Resume(1);
             }
-            foreach (Behaviour b in LiveBehaviours().ToList()) if (b.started && b.isActiveAndEnabled) Call(b, "Update");
+            SendToStarted("Update");
             foreach (AsyncOperation op in loads.ToList()) op.Step();
             Resume(0);
             foreach (var inv in invokes.Where(i => i.at <= Time.time + 1e-5f).ToList())
@@ -112,7 +112,7 @@ namespace UnityEngine
                 invokes.Remove(inv);
                 if (inv.owner != null) Invoke(inv.owner, inv.method, null);
             }
-            foreach (Behaviour b in LiveBehaviours().ToList()) if (b.started && b.isActiveAndEnabled) Call(b, "LateUpdate");
+            SendToStarted("LateUpdate");
             foreach (Camera cam in LiveBehaviours().OfType<Camera>().Where(c => c.isActiveAndEnabled).OrderBy(c => c.depth).ToList())
             {
                 foreach (Component c in cam.gameObject.components.ToList()) Call(c, "OnPreRender");
@@ -145,6 +145,12 @@ namespace UnityEngine
 
         internal static void AddRoot(GameObject g) { if (!g.asset && !roots.Contains(g)) roots.Add(g); }
         internal static void RemoveRoot(GameObject g) { roots.Remove(g); }
+
+        // The per-frame messages go only to started behaviours that are enabled on active objects.
+        static void SendToStarted(string message)
+        {
+            foreach (Behaviour b in LiveBehaviours().ToList()) if (b.started && b.isActiveAndEnabled) Call(b, message);
+        }
 
         static void Broadcast(string message, object arg)
         {
@@ -252,11 +258,7 @@ namespace UnityEngine
 
         internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
         {
-            foreach (Coroutine c in coroutines.Where(c => c.owner == (object)owner && which(c)).ToList())
-            {
-                c.done = true;
-                coroutines.Remove(c);
-            }
+            foreach (Coroutine c in coroutines.Where(c => c.owner == (object)owner && which(c)).ToList()) Finish(c);
         }
 
         // Phase 0 is after Update, 1 after each fixed step, 2 at the end of the frame.
