@@ -130,15 +130,18 @@ public class RecordingTests
             (WeRec_Android.SetRenderCameraEnabled, WeRec_Android.SetWeRecRenderCameraEnabled, WeRec_Android.getSDKVersion, WeRec_Android.ShowView),
             (WeRec_Android_Bind.SetRenderCameraEnabled, WeRec_Android_Bind.SetWeRecRenderCameraEnabled, WeRec_Android_Bind.getSDKVersion, WeRec_Android_Bind.ShowView),
             (WeRec_Android_Customize.SetRenderCameraEnabled, WeRec_Android_Customize.SetWeRecRenderCameraEnabled, WeRec_Android_Customize.getSDKVersion, WeRec_Android_Customize.ShowView) };
+        var pre = global::Scene.Make("WeRecPreCamera", null, typeof(Camera)).GetComponent<Camera>();
+        var post = global::Scene.Make("WeRecPostCamera", null, typeof(Camera)).GetComponent<Camera>();
+        var capture = global::Scene.Make("WeRecCaptureCamera", null, typeof(Camera)).GetComponent<Camera>();
         foreach (var c in classes)
         {
-            var pre = new GameObject("WeRecPreCamera");
-            var post = new GameObject("WeRecPostCamera");
-            var capture = new GameObject("WeRecCaptureCamera");
             c.render("Pre", false);
             c.render("Other", false);
             c.capture(false);
-            Assert.Equal((false, true, false), (pre.activeSelf, post.activeSelf, capture.activeSelf));
+            Assert.Equal((false, true, false), (pre.isActiveAndEnabled, post.isActiveAndEnabled, capture.isActiveAndEnabled));
+            c.render("Pre", true);
+            c.capture(true); // switched off, still found
+            Assert.True(pre.isActiveAndEnabled && capture.isActiveAndEnabled);
             Assert.Equal(19, c.sdk());
             c.show();
         }
@@ -159,10 +162,12 @@ public class RecordingTests
         var attachment = capture.AddComponent<WeRecAndroidCameraAttachment>();
         Host.RunFrames(2);
         Assert.Equal((4, 6), (YmtxRecordSDK.Instance.Opened, YmtxRecordSDK.Instance.Closed));
-        attachment.SetWeRecRenderCameraEnabled("True");
-        Assert.True(capture.activeSelf);
         attachment.SetWeRecRenderCameraEnabled("true");
-        Assert.False(capture.activeSelf);
+        Host.RunFrames(1);
+        Assert.Equal((5, 8), (YmtxRecordSDK.Instance.Opened, YmtxRecordSDK.Instance.Closed));
+        attachment.SetWeRecRenderCameraEnabled("True"); // switched off, still found
+        Host.RunFrames(1);
+        Assert.Equal((7, 11), (YmtxRecordSDK.Instance.Opened, YmtxRecordSDK.Instance.Closed));
     }
 
     [Fact]

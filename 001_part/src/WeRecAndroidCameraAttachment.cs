@@ -47,15 +47,15 @@ public class WeRecAndroidCameraAttachment : MonoBehaviour {
 
         GameObject cameraObj = GameObject.Find ("WeRecCaptureCamera");
         if (cameraObj != null) {
-            // Only the exact, case-sensitive string "True" activates the camera. Any other value,
-            // including "true", deactivates it.
+            // Only the exact, case-sensitive string "True" enables the camera. Any other value,
+            // including "true", disables it.
             if(flag.Equals("True"))
             {
-                cameraObj.SetActive(true);
+                cameraObj.GetComponent<Camera>().enabled = true;
                 Debug.Log ("werec: camera SetActive true. ");
             }else{
                 Debug.Log ("werec: camera SetActive false. ");
-                cameraObj.SetActive(false);
+                cameraObj.GetComponent<Camera>().enabled = false;
             }
         }
     }

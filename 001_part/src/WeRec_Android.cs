@@ -112,17 +112,18 @@ public class WeRec_Android : MonoBehaviour {
     /// 默认播放开始按钮
     /// </summary>
     public static void ShowView(){
-        AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        var activity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-        deployGate = new AndroidJavaClass("com.youxituoluo.recordsdk.WeRecFloatView");
-        // Android view work must run on the UI thread, so getInstance is posted there instead of
-        // running on the Unity thread.
-        activity.Call("runOnUiThread", new AndroidJavaRunnable(
-            () => {
+        using (AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (var activity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity")) {
+            deployGate = new AndroidJavaClass("com.youxituoluo.recordsdk.WeRecFloatView");
+            // Android view work must run on the UI thread, so getInstance is posted there instead of
+            // running on the Unity thread.
+            activity.Call("runOnUiThread", new AndroidJavaRunnable(
+                () => {
 
-                deployGate.CallStatic<AndroidJavaObject>("getInstance");
-                return;
-            }));
+                    deployGate.CallStatic<AndroidJavaObject>("getInstance");
+                    return;
+                }));
+        }
     }
     /// <summary>
     /// Nativas the java class.
@@ -325,7 +326,8 @@ public class WeRec_Android : MonoBehaviour {
         GameObject cameraObj = GameObject.Find ("WeRecCaptureCamera");
         if (cameraObj != null) {
             Debug.Log ("werec: called Set WeRecCameraEnabled. " + flag);
-            cameraObj.SetActive(flag);
+            // The camera is switched, not its object: Find sees active objects only.
+            cameraObj.GetComponent<Camera>().enabled = flag;
         }
     }
 
@@ -339,7 +341,7 @@ public class WeRec_Android : MonoBehaviour {
         if (type.Equals ("Pre") || type.Equals ("Post")) {
             GameObject cameraObj = GameObject.Find ("WeRec" + type + "Camera");
             if (cameraObj != null) {
-                cameraObj.SetActive (flag);
+                cameraObj.GetComponent<Camera>().enabled = flag;
             }
         }
     }
@@ -351,7 +353,8 @@ public class WeRec_Android : MonoBehaviour {
     public static int getSDKVersion() {
         // "$" names the nested Java class Build.VERSION. SDK_INT is the device's Android API
         // level.
-        AndroidJavaClass int_class = new AndroidJavaClass("android.os.Build$VERSION");
-        return int_class.GetStatic<int>("SDK_INT");
+        using (AndroidJavaClass int_class = new AndroidJavaClass("android.os.Build$VERSION")) {
+            return int_class.GetStatic<int>("SDK_INT");
+        }
     }
 }

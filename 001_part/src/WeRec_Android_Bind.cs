@@ -207,13 +207,14 @@ public class WeRec_Android_Bind : MonoBehaviour
     /// </summary>
     public static void ShowView()
     {
-        AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject activityContext = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-        deployGate = new AndroidJavaClass("com.youxituoluo.recordsdk.WeRecFloatView");
-        activityContext.Call("runOnUiThread", new AndroidJavaRunnable(() =>
+        using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject activityContext = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity")) {
+            deployGate = new AndroidJavaClass("com.youxituoluo.recordsdk.WeRecFloatView");
+            activityContext.Call("runOnUiThread", new AndroidJavaRunnable(() =>
                                                                         {
                                                                             deployGate.CallStatic<AndroidJavaObject>("getInstance");
                                                                         } ));
+        }
     }
 
       
@@ -315,7 +316,7 @@ public class WeRec_Android_Bind : MonoBehaviour
 		if (cameraObject != null)
 		{
 			Debug.Log ("werec: called Set WeRecCameraEnabled. "+flag);
-			cameraObject.SetActive(flag);
+			cameraObject.GetComponent<Camera>().enabled = flag;
 		}
 	}
 
@@ -325,7 +326,7 @@ public class WeRec_Android_Bind : MonoBehaviour
 
 			if (cameraObject != null)
 			{
-			  cameraObject.SetActive(flag);
+			  cameraObject.GetComponent<Camera>().enabled = flag;
 			}
 		}
 	}
@@ -333,8 +334,9 @@ public class WeRec_Android_Bind : MonoBehaviour
 	//获取SDK版本信息
 	public static int getSDKVersion(){
 		// Returns the Android API level of the device, not a version of the recording SDK.
-		AndroidJavaClass version = new AndroidJavaClass ("android.os.Build$VERSION");
-		return version.GetStatic<int>("SDK_INT");
+		using (AndroidJavaClass version = new AndroidJavaClass ("android.os.Build$VERSION")) {
+			return version.GetStatic<int>("SDK_INT");
+		}
 	}
 	
 

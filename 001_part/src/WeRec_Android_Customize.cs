@@ -190,13 +190,14 @@ public class WeRec_Android_Customize : MonoBehaviour
     /// </summary>
     public static void ShowView()
     {
-        AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject activityContext = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-        deployGate = new AndroidJavaClass("com.youxituoluo.recordsdk.WeRecFloatView");
-        activityContext.Call("runOnUiThread", new AndroidJavaRunnable(() =>
+        using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject activityContext = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity")) {
+            deployGate = new AndroidJavaClass("com.youxituoluo.recordsdk.WeRecFloatView");
+            activityContext.Call("runOnUiThread", new AndroidJavaRunnable(() =>
                                                                         {
                                                                             deployGate.CallStatic<AndroidJavaObject>("getInstance");
                                                                         } ));
+        }
     }
 
       
@@ -275,7 +276,7 @@ public class WeRec_Android_Customize : MonoBehaviour
 		if (cameraObject != null)
 		{
 			Debug.Log ("werec: called Set WeRecCameraEnabled. "+flag);
-			cameraObject.SetActive(flag);
+			cameraObject.GetComponent<Camera>().enabled = flag;
 		}
 	}
 
@@ -285,7 +286,7 @@ public class WeRec_Android_Customize : MonoBehaviour
 
 			if (cameraObject != null)
 			{
-			  cameraObject.SetActive(flag);
+			  cameraObject.GetComponent<Camera>().enabled = flag;
 			}
 		}
 	}
@@ -293,8 +294,9 @@ public class WeRec_Android_Customize : MonoBehaviour
 	//获取SDK版本信息
 	public static int getSDKVersion(){
 		// Returns the Android API level.
-		AndroidJavaClass version = new AndroidJavaClass ("android.os.Build$VERSION");
-		return version.GetStatic<int>("SDK_INT");
+		using (AndroidJavaClass version = new AndroidJavaClass ("android.os.Build$VERSION")) {
+			return version.GetStatic<int>("SDK_INT");
+		}
 	}
 	
 
