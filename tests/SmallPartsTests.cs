@@ -64,6 +64,7 @@ public class SmallPartsTests
         GameObject holder = Scene.Make("Holder", null, typeof(PoolCreateItemOnEnable));
         Transform fx = holder.transform.GetChild(0);
         holder.SetActive(false);
+        Host.RunFrames(1); // taken back once the hiding is over
         Assert.Equal(pools.transform, fx.parent);
         holder.SetActive(true);
         Assert.Same(fx, holder.transform.GetChild(0));

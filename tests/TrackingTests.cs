@@ -166,6 +166,7 @@ public class TrackingTests
         Card("Apple").SetStatus(TrackableBehaviour.Status.TRACKED);
         Assert.Equal(Card("MiDan").transform, Sync("MiDan", false).parent);
         Assert.Equal(Card("Apple").transform, Sync("", true).parent);
+        Sync("MiDan", false); // a second child: Clean must not skip it
 
         GameStateHelper.ChangeGameState("/Main/Menu");
         Assert.Equal(0, Card("Apple").transform.childCount + Card("MiDan").transform.childCount);

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 [RequireComponent(typeof(Vuforia.TrackableBehaviour))]
@@ -39,8 +40,9 @@ public class MyTrackableEventHandler : MonoBehaviour,Vuforia.ITrackableEventHand
 
 	public  void Clean()
 	{
-		// Destroys every child right away, so the target holds no content afterwards.
-		foreach (Transform item in transform) {
+		// Destroys every child right away, so the target holds no content afterwards. A copy is
+		// walked, as each destroy shifts the children.
+		foreach (Transform item in transform.Cast<Transform>().ToArray()) {
 			DestroyImmediate(item.gameObject);
 		}
 	}

@@ -26,10 +26,17 @@ public class PoolAutoDespawn : MonoBehaviour
     void OnDisable()
     {
         // Being disabled while spawned, e.g. when a parent is hidden, returns the instance to the
-        // pool at once.
+        // pool at the end of the frame: Unity refuses to reparent it while its parent deactivates.
         if (!isCreate) return;
 
         StopCoroutine("AutoDespawen");
+        UnitySingleton<PoolManagerHelper>.Instance.StartCoroutine(DespaweAtEndOfFrame());
+    }
+
+    // Run by the pool's helper, as this object is inactive now.
+    IEnumerator DespaweAtEndOfFrame()
+    {
+        yield return new WaitForEndOfFrame();
         UnitySingleton<PoolManagerHelper>.Instance.Despawe(transform);
     }
 

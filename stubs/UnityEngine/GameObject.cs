@@ -42,8 +42,13 @@ namespace UnityEngine
             if (value == activeSelfField) return;
             bool before = activeInHierarchy;
             activeSelfField = value;
-            if (before != activeInHierarchy) Activate(value);
+            if (!value) deactivating.Add(this);
+            try { if (before != activeInHierarchy) Activate(value); }
+            finally { deactivating.Remove(this); }
         }
+
+        // The objects whose SetActive(false) is running: their hierarchy can't be changed meanwhile.
+        internal static readonly List<GameObject> deactivating = new List<GameObject>();
 
         // Wakes (Awake, OnEnable) or puts to sleep (OnDisable) the components of this hierarchy.
         internal void Activate(bool on)

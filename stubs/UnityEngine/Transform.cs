@@ -46,6 +46,12 @@ namespace UnityEngine
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             if (newParent == parentField) return;
+            for (Transform t = this; t != null; t = t.parentField)
+                if (GameObject.deactivating.Contains(t.gameObject))
+                {
+                    Debug.LogError("Cannot change GameObject hierarchy while deactivating the parent.");
+                    return;
+                }
             Vector3 pos = position;
             Quaternion rot = rotation;
             bool wasActive = gameObject.activeInHierarchy;
@@ -68,7 +74,8 @@ namespace UnityEngine
         public Transform root { get { return parentField == null ? this : parentField.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
+        // By index, as Unity's: a child removed during the loop shifts the next one into its place.
+        public IEnumerator GetEnumerator() { for (int i = 0; i < children.Count; i++) yield return children[i]; }
 
         public Transform Find(string name)
         {
