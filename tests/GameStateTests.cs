@@ -69,6 +69,12 @@ public class GameStateTests
         a.GetComponent<GameState>().Leave();
         Assert.Equal("+Main +A/B -A/B +A/C -A/C +A/B -A/B +A/B -A -A/B", Trace());
         Assert.False(onB[0].Active || t.GetComponent<GameStateAction>().Active);
+        var triggered = t.GetComponent<GameStateAction>();
+        UnityEngine.Object.Destroy(t); // a destroyed trigger hears no more
+        Host.RunFrames(1);
+        GameStateHelper.ChangeGameState("/Main/A/B");
+        Assert.False(triggered.Active);
+        Trace();
 
         Assert.Same(c, GameStateHelper.GetGameState("Main/A/C"));
         Assert.Null(GameStateHelper.GetGameState("/Main/A/X"));
@@ -118,6 +124,7 @@ public class GameStateTests
         Assert.Equal("+S/a -S/a +S/b -S/b +S/c -S/c +S/a -S/a +S/a", Trace());
         s.Loop = true;
         s.NextGameState(); s.PrevGameState(); s.PrevGameState(); s.NextGameState();
+        Assert.True(s.CanRePlay()); // the first child
         s.RePlay();
         Assert.Equal("-S/a +S/b -S/b +S/a -S/a +S/c -S/c +S/a +S/a", Trace());
     }

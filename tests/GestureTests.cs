@@ -188,10 +188,12 @@ public class GestureTests
         move.MaxRandomX = 3;
         move.MinRandomY = move.MaxRandomY = 0;
         move.MinRandomZ = move.MaxRandomZ = 5;
+        move.ForwardUp = -1; // upside down along the path
         Host.RunFrames(1);
 
         Host.MouseUp(dog.gameObject);
         Host.RunSeconds(0.3f); // half the path: OutQuad
+        Near(-1, (dog.transform.localRotation * Vector3.up).y);
         Vector3 p = dog.transform.localPosition;
         Assert.True(p.x > 1, "x " + p.x);
         Near(0, p.y);

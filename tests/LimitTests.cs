@@ -75,6 +75,9 @@ public class LimitTests
 
             Host.Click(ads.closeButton.gameObject);
             Assert.False(ads.rawImage.gameObject.activeSelf);
+            UnityEngine.Object.Destroy(app); // a destroyed manager hears no more
+            Host.RunFrames(1);
+            Assert.Equal(new Delegate[] { count }, ActivateHelper.OnGetAdvert.GetInvocationList());
         }
         finally { ActivateHelper.OnGetAdvert -= count; }
     }

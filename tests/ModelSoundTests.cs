@@ -83,13 +83,15 @@ public class ModelSoundTests
         targets["Dog"].SetStatus(S.NOT_FOUND);
         Assert.False(dog.activeSelf);
         Assert.Null(Playing());
-        Assert.Equal("Cat", m.CurrentSelectTransform.name);
+        Assert.Same(Model("Cat").transform, m.CurrentSelectTransform);
         Assert.Null(Tracking().LastEnterState);
         Assert.True(Tracking().Active && Model("Cat").activeSelf);
 
         targets["Dog"].SetStatus(S.TRACKED);
         Assert.Same(dog, Model("Dog"));
         Assert.True(dog.activeSelf);
+        targets["Dog"].SetStatus(S.EXTENDED_TRACKED); // reported as found again
+        Assert.True(dog.activeSelf && dog.transform.parent == targets["Dog"].transform);
     }
 
     [Fact]
@@ -147,6 +149,10 @@ public class ModelSoundTests
         GameStateHelper.ChangeGameState("Tracking/Dog");
         Assert.False(models.transform.Find("Cat").gameObject.activeSelf);
         Assert.True(models.transform.Find("Dog").gameObject.activeSelf);
+        Assert.Equal("DogCN", Playing());
+        UnityEngine.Object.Destroy(models); // a destroyed manager hears no more
+        Host.RunFrames(1);
+        GameStateHelper.ChangeGameState("Tracking/Cat");
         Assert.Equal("DogCN", Playing());
     }
 

@@ -115,6 +115,14 @@ public class SceneLoadingTests
         Assert.False(panel.activeSelf || tip.activeSelf);
         Assert.Equal(100, tip.transform.localPosition.x);
         Assert.True(before.isPlaying && during.isPlaying);
+
+        foreach (Component c in new Component[] { panel.GetComponent<LoadLevelActiveSelf>(), screen.GetComponent<LoadLevelActive>(), move })
+            Object.Destroy(c); // destroyed parts hear no more
+        Host.RunFrames(1);
+        LoadLevelHelper.LoadLevel("Card", true, false);
+        Host.RunSeconds(0.5f);
+        Assert.False(panel.activeSelf || tip.activeSelf);
+        Assert.Equal(100, tip.transform.localPosition.x);
     }
 
     [Fact]

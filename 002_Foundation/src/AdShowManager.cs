@@ -52,6 +52,11 @@ public class AdShowManager : MonoBehaviour
         OnClick_Close();
     }
 
+    private void OnDestroy()
+    {
+        ActivateHelper.OnGetAdvert -= OnGetAdvert;
+    }
+
     /// <summary>
     /// 关闭按钮点击事件
     /// </summary>

@@ -130,7 +130,7 @@ public class GameStateSerialUnique : GameStateUnique
     /// </summary>
     public bool CanRePlay()
     {
-        return (currentStateIndex > 0 && currentStateIndex < sortedStates.Count) ? true : false;
+        return (currentStateIndex >= 0 && currentStateIndex < sortedStates.Count) ? true : false;
     }
 
     /// <summary>

@@ -31,6 +31,12 @@ public class GameStateTrigger : MonoBehaviour
         GameStateHelper.OnLeaveStateNotify += OnLeaveStateNotify;
     }
 
+    void OnDestroy()
+    {
+        GameStateHelper.OnEnterStateNotify -= OnEnterStateNotify;
+        GameStateHelper.OnLeaveStateNotify -= OnLeaveStateNotify;
+    }
+
     void OnEnterStateNotify(GameState state)
     {
         // Exact string match against GetFullStateName, so TrackerGameStateName must be written in

@@ -14,6 +14,12 @@ public class LoadLevelActive : MonoBehaviour
 		LoadLevelManager.OnLoadingLevelClose += OnLoadingLevelClose;
 	}
 
+	void OnDestroy ()
+	{
+		LoadLevelManager.OnLoadingLevelStart -= OnLoadingLevelStart;
+		LoadLevelManager.OnLoadingLevelClose -= OnLoadingLevelClose;
+	}
+
 	private void OnLoadingLevelStart (string sceneName)
 	{
 		foreach (var item in targetGameObjects) {

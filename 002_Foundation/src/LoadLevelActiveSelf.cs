@@ -13,6 +13,12 @@ public class LoadLevelActiveSelf : MonoBehaviour
 		gameObject.SetActive (false);
 	}
 
+	void OnDestroy ()
+	{
+		LoadLevelManager.OnLoadingLevelStart -= OnLoadingLevelStart;
+		LoadLevelManager.OnLoadingLevelClose -= OnLoadingLevelClose;
+	}
+
 	private void OnLoadingLevelStart (string sceneName)
 	{
 		gameObject.SetActive (true);

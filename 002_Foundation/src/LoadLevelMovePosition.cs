@@ -13,6 +13,13 @@ public class LoadLevelMovePosition : MonoBehaviour
 		LoadLevelManager.OnLoadingLevelProgress += OnLoadingLevelProgress;
 	}
 
+	void OnDestroy ()
+	{
+		LoadLevelManager.OnLoadingLevelStart -= OnLoadingLevelStart;
+		LoadLevelManager.OnLoadingLevelClose -= OnLoadingLevelClose;
+		LoadLevelManager.OnLoadingLevelProgress -= OnLoadingLevelProgress;
+	}
+
 	private void OnLoadingLevelStart (string sceneName)
 	{
 		target.localPosition = targetStartPos;

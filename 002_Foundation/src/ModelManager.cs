@@ -45,6 +45,18 @@ public class ModelManager : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        GameStateHelper.OnEnterStateNotify -= OnEnterStateNotify;
+        GameStateHelper.OnLeaveStateNotify -= OnLeaveStateNotify;
+
+        if (UnitySingleton<FaYinManager>.Instance != null)
+        {
+            UnitySingleton<FaYinManager>.Instance.OnPlaySoundCN -= OnPlaySoundCN;
+            UnitySingleton<FaYinManager>.Instance.OnPlaySoundEN -= OnPlaySoundEN;
+        }
+    }
+
     void OnEnterStateNotify (GameState state)
     {
         if (IsTrackingState(state.GetFullStateName()) == false)

@@ -113,7 +113,7 @@ public class ModelRandomMove : MonoBehaviour
         Vector3? forwardUp = null;
         if (ForwardUp != 0)
         {
-            forwardUp = Vector3.forward * ForwardDirect;
+            forwardUp = Vector3.up * ForwardUp;
         }
         // CatmullRom in full 3D with 10 subdivisions per segment; the first SetOptions argument
         // closes the path.

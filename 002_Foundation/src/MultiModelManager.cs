@@ -103,8 +103,8 @@ public class MultiModelManager : UnitySingleton<MultiModelManager>
 
         activeTrackableBehaviours.Remove(modelName);
 
-        // When the hidden model was selected, selection falls back to the first remaining
-        // trackable's transform, or null if none remain.
+        // When the hidden model was selected, selection falls back to the model of the first
+        // remaining trackable that has one, or null if none remain.
         if (CurrentSelectTransform.name == modelObject.name)
         {
             if (activeTrackableBehaviours.Count == 0)
@@ -113,7 +113,8 @@ public class MultiModelManager : UnitySingleton<MultiModelManager>
             }
             else
             {
-                CurrentSelectTransform = activeTrackableBehaviours.ElementAt(0).Value.transform;
+                var nextModel = activeTrackableBehaviours.Keys.Select(key => GetModelObject(key)).FirstOrDefault(m => m != null);
+                CurrentSelectTransform = nextModel != null ? nextModel.transform : null;
             }
         }
     }
@@ -125,7 +126,8 @@ public class MultiModelManager : UnitySingleton<MultiModelManager>
         foreach (var status in activeTrackableBehaviours.Values)
         {
             if (status.CurrentStatus != TrackableBehaviour.Status.TRACKED
-                && status.CurrentStatus != TrackableBehaviour.Status.DETECTED)
+                && status.CurrentStatus != TrackableBehaviour.Status.DETECTED
+                && status.CurrentStatus != TrackableBehaviour.Status.EXTENDED_TRACKED)
             {
                 removeKeys.Add(status.TrackableName);
             }
