@@ -176,6 +176,11 @@ public class ActivateHelper : MonoBehaviour
                 ads["AdText"] = imageIntr;
                 ads.SaveAsync().ContinueWith(s =>
                 {
+                    if (s.IsFaulted)
+                    {
+                        Debug.LogException(s.Exception);
+                        return;
+                    }
                     Debug.Log("AdPost Success!");
                 }
 

@@ -131,6 +131,7 @@ public class AdShowManager : MonoBehaviour
         {
             rawImage.texture = item.Image;
         }
+        www.Dispose();
     }
 
     /// <summary>

@@ -37,7 +37,8 @@ public class BatCreateToMacthObject : MonoBehaviour
 
 	IEnumerator Create (Transform currentTransform)
 	{
-		GameObject go = Instantiate (Resources.Load (PrefabPath)) as GameObject;
+		Object prefab = Resources.Load (PrefabPath);
+		GameObject go = prefab == null ? null : Instantiate (prefab) as GameObject;
 
 		if (go == null) {
 			yield break;

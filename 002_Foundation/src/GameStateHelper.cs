@@ -55,6 +55,7 @@ public static class GameStateHelper
             Debug.LogWarning("GameStateHelper:Repeat register.");
             return;
         }
+        roots.Remove(rootName);
     }
 
 
@@ -82,7 +83,7 @@ public static class GameStateHelper
             return;
         }
 
-        if (gameStateName.Length > 3 && gameStateName.Substring(0, 3) == "../")
+        if (self != null && gameStateName.Length > 3 && gameStateName.Substring(0, 3) == "../")
         {
             ChangeGameState(self.Parent, gameStateName.Substring(3));
         }

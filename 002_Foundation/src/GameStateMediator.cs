@@ -37,7 +37,7 @@ public class GameStateMediator : MonoBehaviour
 
 
 
-    void OnDestory()
+    void OnDestroy()
     {
         GameStateHelper.UnRegister(name);
     }

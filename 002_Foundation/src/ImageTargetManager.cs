@@ -40,6 +40,7 @@ public class ImageTargetManager : MonoBehaviour {
 		if (!dataSet.Load(dataSetPath, storageType))
 		{
 			Debug.LogWarning(String.Format("Failed to load data set {0}.", dataSetPath));
+			tracker.DestroyDataSet(dataSet, false);
 			return false;
 		}
 		

@@ -12,6 +12,15 @@ public class LoadLevelDisableAudioListener : MonoBehaviour {
 		UnitySingleton<SoundManager>.Instance.OnBeginPlayAudio += OnBeginPlayAudio;
 	}
 
+	void OnDestroy ()
+	{
+		LoadLevelManager.OnLoadingLevelStart -= OnLoadingLevelStart;
+		LoadLevelManager.OnLoadingLevelClose -= OnLoadingLevelClose;
+		if (UnitySingleton<SoundManager>.Instance != null) {
+			UnitySingleton<SoundManager>.Instance.OnBeginPlayAudio -= OnBeginPlayAudio;
+		}
+	}
+
 	private void OnLoadingLevelStart (string sceneName)
 	{
 		// Pauses all audio when loading starts. Any source that begins playing while loading is

@@ -15,8 +15,10 @@ public class MyTrackableEnableAction : GameStateAction
 		UnitySingleton<MyTrackableEventManager>.Instance.IsTracking = false;
 	}
 
-	private void OnDestory ()
+	private void OnDestroy ()
 	{
-		UnitySingleton<MyTrackableEventManager>.Instance.IsTracking = false;
+		if (UnitySingleton<MyTrackableEventManager>.Instance != null) {
+			UnitySingleton<MyTrackableEventManager>.Instance.IsTracking = false;
+		}
 	}
 }

@@ -14,6 +14,7 @@ public class TapChangeGameStateAction : EnterGameStateAction
 
     protected override void OnLeave()
     {
+        StopCoroutine("Delay");
         UnitySingleton<InteractionManager>.Instance.HandleOnTap -= HandleOnTap;
     }
 

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient http = new HttpClient();
         volatile bool done;
@@ -25,6 +25,8 @@ namespace UnityEngine
             catch (Exception e) { err = e.Message; }
             done = true;
         }
+
+        public void Dispose() { data = null; }
 
         async Task Fetch(string url)
         {

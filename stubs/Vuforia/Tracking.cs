@@ -49,7 +49,10 @@ namespace Vuforia
 	public class ObjectTracker : Tracker
 	{
 		public List<DataSet> ActiveDataSets = new List<DataSet> ();
-		public DataSet CreateDataSet () { return new DataSet (); }
+		public List<DataSet> DataSets = new List<DataSet> ();
+		public DataSet CreateDataSet () { var dataSet = new DataSet (); DataSets.Add (dataSet); return dataSet; }
+		// An active data set is not destroyed.
+		public bool DestroyDataSet (DataSet dataSet, bool destroyTrackables) { return !ActiveDataSets.Contains (dataSet) && DataSets.Remove (dataSet); }
 		public bool ActivateDataSet (DataSet dataSet) { ActiveDataSets.Add (dataSet); return true; }
 	}
 
