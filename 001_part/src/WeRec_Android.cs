@@ -114,13 +114,13 @@ public class WeRec_Android : MonoBehaviour {
     public static void ShowView(){
         using (AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         using (var activity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity")) {
-            deployGate = new AndroidJavaClass("com.youxituoluo.recordsdk.WeRecFloatView");
+            floatViewClass = new AndroidJavaClass("com.youxituoluo.recordsdk.WeRecFloatView");
             // Android view work must run on the UI thread, so getInstance is posted there instead of
             // running on the Unity thread.
             activity.Call("runOnUiThread", new AndroidJavaRunnable(
                 () => {
 
-                    deployGate.CallStatic<AndroidJavaObject>("getInstance");
+                    floatViewClass.CallStatic<AndroidJavaObject>("getInstance");
                     return;
                 }));
         }
@@ -238,7 +238,7 @@ public class WeRec_Android : MonoBehaviour {
 	/// <summary>
 	/// Static Android Java Class.
 	/// </summary>
-	static AndroidJavaClass deployGate;
+	static AndroidJavaClass floatViewClass;
 
     // Use this for initialization
     void Start () {
@@ -353,8 +353,8 @@ public class WeRec_Android : MonoBehaviour {
     public static int getSDKVersion() {
         // "$" names the nested Java class Build.VERSION. SDK_INT is the device's Android API
         // level.
-        using (AndroidJavaClass int_class = new AndroidJavaClass("android.os.Build$VERSION")) {
-            return int_class.GetStatic<int>("SDK_INT");
+        using (AndroidJavaClass version = new AndroidJavaClass("android.os.Build$VERSION")) {
+            return version.GetStatic<int>("SDK_INT");
         }
     }
 }

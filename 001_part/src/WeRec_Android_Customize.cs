@@ -18,7 +18,7 @@ public class WeRec_Android_Customize : MonoBehaviour
 	public string appName = "Application name(option)";
 	public bool enableShowFloat = true;
 
-	private static AndroidJavaClass deployGate;
+	private static AndroidJavaClass floatViewClass;
 	private AndroidJavaObject recordSdkInstance = null;
     private AndroidJavaObject activityContext = null;
 	private static AndroidJavaObject nativeSdkObject = null;
@@ -75,8 +75,8 @@ public class WeRec_Android_Customize : MonoBehaviour
 	private static AndroidJavaObject nativeJavaClass()
 	{
 		if (nativeSdkObject == null) {
-			using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass ("com.ymtx.recordsdk.YmtxRecordSDK")) {
-				nativeSdkObject = cls_UnityPlayer.CallStatic<AndroidJavaObject> ("getInstance");
+			using (AndroidJavaClass cls_YmtxRecordSDK = new AndroidJavaClass ("com.ymtx.recordsdk.YmtxRecordSDK")) {
+				nativeSdkObject = cls_YmtxRecordSDK.CallStatic<AndroidJavaObject> ("getInstance");
 			}
 		}
 
@@ -192,10 +192,10 @@ public class WeRec_Android_Customize : MonoBehaviour
     {
         using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         using (AndroidJavaObject activityContext = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity")) {
-            deployGate = new AndroidJavaClass("com.youxituoluo.recordsdk.WeRecFloatView");
+            floatViewClass = new AndroidJavaClass("com.youxituoluo.recordsdk.WeRecFloatView");
             activityContext.Call("runOnUiThread", new AndroidJavaRunnable(() =>
                                                                         {
-                                                                            deployGate.CallStatic<AndroidJavaObject>("getInstance");
+                                                                            floatViewClass.CallStatic<AndroidJavaObject>("getInstance");
                                                                         } ));
         }
     }

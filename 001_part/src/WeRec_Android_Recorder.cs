@@ -3,19 +3,19 @@ using System;
 
 
 /// <summary>
-/// Wraps the Java WeRecHelper with static calls. A stop is refused until limiTime ms have passed
+/// Wraps the Java WeRecHelper with static calls. A stop is refused until limitTime ms have passed
 /// since the last startRecording in this process.
 /// </summary>
 public class WeRec_Android_Recorder : WeRecHelper.Recorder
 {
     private AndroidJavaObject activityContext = null;
 	private WeRec.WeRecRecordListener werecListener = null;
-	private static AndroidJavaClass werec_deploy = null;
+	private static AndroidJavaClass werecHelperClass = null;
 	private int gameId = 0;
 	/// <summary>
 	/// Static, so setMinRecDuration on any instance changes the limit for all of them.
 	/// </summary>
-	private static long limiTime = 5000;
+	private static long limitTime = 5000;
 	private WeRec.WeRecSupportListener mSupportListener = null; 
 	private long seconds = 0;//累计 时长
 
@@ -30,7 +30,7 @@ public class WeRec_Android_Recorder : WeRecHelper.Recorder
 
 	private AndroidJavaClass WeRecJavaClass()
     {
-		if (werec_deploy == null) {
+		if (werecHelperClass == null) {
 			
             Debug.Log("werec: start init WeRec_Android_Recorder!!!");
 
@@ -45,11 +45,11 @@ public class WeRec_Android_Recorder : WeRecHelper.Recorder
                 return null;
             }
 
-            // The using block disposes werec_deploy while the static field still holds it, so
+            // The using block disposes werecHelperClass while the static field still holds it, so
             // later calls receive a disposed class.
-            using (werec_deploy = new AndroidJavaClass ("cn.werec.core.WeRecHelper")) {
-                if (werec_deploy != null) {
-					werec_deploy.CallStatic("initialize" ,cont,gameId);
+            using (werecHelperClass = new AndroidJavaClass ("cn.werec.core.WeRecHelper")) {
+                if (werecHelperClass != null) {
+					werecHelperClass.CallStatic("initialize" ,cont,gameId);
 					
 			     Debug.Log("werec: call werec helper initialize success!!!");
                 } else {
@@ -58,7 +58,7 @@ public class WeRec_Android_Recorder : WeRecHelper.Recorder
             }
         }
 
-		return werec_deploy;
+		return werecHelperClass;
     }
 
 	private AndroidJavaClass WeRecSdkClass()
@@ -73,24 +73,24 @@ public class WeRec_Android_Recorder : WeRecHelper.Recorder
                 Debug.Log("werec: activityContext init success!!!");
             }
         }
-		// initialize runs only once per process because werec_deploy is static; a gameId set later
+		// initialize runs only once per process because werecHelperClass is static; a gameId set later
 		// on another instance is never sent.
-		if (werec_deploy == null) {
+		if (werecHelperClass == null) {
 			
 			
-			werec_deploy = new AndroidJavaClass ("cn.werec.core.WeRecHelper");
-                if (werec_deploy != null) {
+			werecHelperClass = new AndroidJavaClass ("cn.werec.core.WeRecHelper");
+                if (werecHelperClass != null) {
 					
-					werec_deploy.CallStatic("initialize" ,activityContext,gameId);
+					werecHelperClass.CallStatic("initialize" ,activityContext,gameId);
                 }
 		}
 		
         
-		if (werec_deploy == null)
+		if (werecHelperClass == null)
 		{
 			Debug.Log("werec: Unable to find werec java class.");
 		}
-		return werec_deploy;
+		return werecHelperClass;
     }
 
 	public override void initialize(int gameId){
@@ -137,9 +137,9 @@ public class WeRec_Android_Recorder : WeRecHelper.Recorder
 
 	public override string stopRecording(){
 
-		// For example, with limiTime 5000, a stop 3200 ms after start returns "stop_limit" and the
+		// For example, with limitTime 5000, a stop 3200 ms after start returns "stop_limit" and the
 		// Java recorder keeps running.
-		if((currentTimeMillis() - currentNow)< limiTime) {
+		if((currentTimeMillis() - currentNow)< limitTime) {
 			if(werecListener != null){
 				werecListener.onStopRecording(WeRec.WEREC_RECORD_STATE.RECORD_LIMIT);
 			}
@@ -177,7 +177,7 @@ public class WeRec_Android_Recorder : WeRecHelper.Recorder
 
 	public override string stopRecordingAndAutoPlay(){
 
-		if((currentTimeMillis() - currentNow)< limiTime) {
+		if((currentTimeMillis() - currentNow)< limitTime) {
 			if(werecListener != null){
 				werecListener.onStopRecording(WeRec.WEREC_RECORD_STATE.RECORD_LIMIT);
 			}
@@ -317,7 +317,7 @@ return false;
 
 		// Set even when the Java class is missing, so the C# minimum always follows the last value
 		// passed.
-		limiTime = duration;
+		limitTime = duration;
 	}
 
 	public override void uploadVideoFile(){
