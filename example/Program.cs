@@ -15,7 +15,7 @@ static partial class Program
         Host.Quit();
     }
 
-    // 001_part: the recording test screen. Start asks whether the device is supported, then
+    // The recording part: its test screen. Start asks whether the device is supported, then
     // "start record", 6 s (the recorder's minimum is 5 s of wall time), "stop record" (stops and plays).
     static void RecordingScreen()
     {

@@ -8,7 +8,7 @@ using com.ymtx.recordsdk;
 using com.youxituoluo.recordsdk;
 using android.os;
 
-// Jobs 1-5: the recording part (001_part) on the Android platform.
+// Jobs 1-5: the recording part (WeRecHelper, WeRec_Android*) on the Android platform.
 public class RecordingTests
 {
     public RecordingTests() { Host.Reset(); Host.Platform = RuntimePlatform.Android; }
