@@ -1,4 +1,4 @@
-namespace LITJson
+namespace LitJson
 {
 	/// <summary>
 	/// Internal to this assembly; values run from 0 in declaration order.

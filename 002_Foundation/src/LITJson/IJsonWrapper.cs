@@ -1,8 +1,7 @@
-using LitJson;
 using System.Collections;
 using System.Collections.Specialized;
 
-namespace LITJson
+namespace LitJson
 {
 	public enum JsonType
 	{

@@ -1,6 +1,6 @@
 using System;
 
-namespace LITJson
+namespace LitJson
 {
 	public enum JsonToken
 	{

@@ -1,6 +1,6 @@
 using System;
 
-namespace LITJson
+namespace LitJson
 {
 	/// <summary>
 	/// Starts at Char.MaxValue + 1, 65536, so no token value collides with a single character code.

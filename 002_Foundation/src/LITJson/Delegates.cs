@@ -1,5 +1,4 @@
-using LitJson;
-namespace LITJson
+namespace LitJson
 {
 	/// <summary>
 	/// Each public generic delegate has an internal object-typed counterpart.
