@@ -41,12 +41,12 @@ public class GameState : MonoBehaviour
         //收集子游戏状态
         foreach (Transform child in transform)
         {
-            GameState states = child.GetComponent<GameState>();
-            if (states != null)
+            GameState childState = child.GetComponent<GameState>();
+            if (childState != null)
             {
-                states.Parent = this;
+                childState.Parent = this;
                 //把节点按ASCII码排序，以便在自动影响成一系列状态
-                sortedStates.Add(states.name, states);
+                sortedStates.Add(childState.name, childState);
             }
         }
 
@@ -100,7 +100,7 @@ public class GameState : MonoBehaviour
         }
 
         //执行进入前的方法
-        if (AfterEnterChildState(stateName))
+        if (BeforeEnterChildState(stateName))
         {
             //进入该状态
             GameState state = sortedStates[stateName];
@@ -112,24 +112,24 @@ public class GameState : MonoBehaviour
             LastEnterState = state;
 
             //执行进入后的方法
-            BeforeEnterChildState();
+            AfterEnterChildState();
         }
-    }
-
-    /// <summary>
-    /// 子游戏进入后的方法
-    /// </summary>
-    /// <returns></returns>
-    protected virtual bool AfterEnterChildState(string stateName)
-    {
-        return true;
     }
 
     /// <summary>
     /// 子游戏进入前的方法
     /// </summary>
     /// <returns></returns>
-    protected virtual void BeforeEnterChildState()
+    protected virtual bool BeforeEnterChildState(string stateName)
+    {
+        return true;
+    }
+
+    /// <summary>
+    /// 子游戏进入后的方法
+    /// </summary>
+    /// <returns></returns>
+    protected virtual void AfterEnterChildState()
     {
         //激活调整至此，因为在父状态前不容易查找状态名称
         Active = true;

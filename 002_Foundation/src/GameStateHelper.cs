@@ -156,18 +156,18 @@ public static class GameStateHelper
         {
             return;
         }
-        string parent = gameStateName.Substring(0, index);
-        string other = gameStateName.Substring(index + 1);
-        if (!roots.ContainsKey(parent))
+        string rootName = gameStateName.Substring(0, index);
+        string subPath = gameStateName.Substring(index + 1);
+        if (!roots.ContainsKey(rootName))
         {
             return;
         }
-        GameState rootGameState = roots[parent];
+        GameState rootGameState = roots[rootName];
         if (rootGameState == null)
         {
             return;
         }
-        next(rootGameState, other);
+        next(rootGameState, subPath);
 
     }
 }

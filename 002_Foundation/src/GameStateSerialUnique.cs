@@ -167,7 +167,6 @@ public class GameStateSerialUnique : GameStateUnique
     /// </summary>
     public GameState CurrentState()
     {
-        GameState state = sortedStates.ElementAt(currentStateIndex).Value;
-        return state;
+        return sortedStates.ElementAt(currentStateIndex).Value;
     }
 }

@@ -18,7 +18,7 @@ public class GameStateUnique : GameState
     /// Returns false to refuse the entry when the requested child is already the last one entered
     /// and CanReEnter is off. Otherwise the previous child is left first.
     /// </summary>
-    protected override bool AfterEnterChildState(string stateName)
+    protected override bool BeforeEnterChildState(string stateName)
     {
         if (LastEnterState != null)
         {

@@ -22,7 +22,7 @@ public class LoadLevelAction : GameStateAction
 			LoadLevelManager.NextSceneName = NextSceneName;
 		}
 		// An empty LoadSceneName loads the stored LoadLevelManager.NextSceneName instead.
-		string nextSceneName = string.IsNullOrEmpty (LoadSceneName) ? LoadLevelManager.NextSceneName : LoadSceneName;
-		LoadLevelHelper.LoadLevel (nextSceneName, ShowLoadUI, AsyncLoad);
+		string sceneName = string.IsNullOrEmpty (LoadSceneName) ? LoadLevelManager.NextSceneName : LoadSceneName;
+		LoadLevelHelper.LoadLevel (sceneName, ShowLoadUI, AsyncLoad);
 	}
 }

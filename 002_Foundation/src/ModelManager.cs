@@ -100,10 +100,9 @@ public class ModelManager : MonoBehaviour
             return;
         }
 
-        GameObject gameObject = modelObjects[name];
         // The setter hides the previous model first; on leave it hides the same object again, then
         // this line disables it.
-        ActiveObject = gameObject;
+        ActiveObject = modelObjects[name];
         ActiveObject.SetActive(enable);
     }
 

@@ -123,13 +123,13 @@ public class MultiModelManager : UnitySingleton<MultiModelManager>
     {
         var removeKeys = new List<string>();
         //1.remove all missing,因为丢失刻一并移除了，所以先保存在集合中
-        foreach (var status in activeTrackableBehaviours.Values)
+        foreach (var trackable in activeTrackableBehaviours.Values)
         {
-            if (status.CurrentStatus != TrackableBehaviour.Status.TRACKED
-                && status.CurrentStatus != TrackableBehaviour.Status.DETECTED
-                && status.CurrentStatus != TrackableBehaviour.Status.EXTENDED_TRACKED)
+            if (trackable.CurrentStatus != TrackableBehaviour.Status.TRACKED
+                && trackable.CurrentStatus != TrackableBehaviour.Status.DETECTED
+                && trackable.CurrentStatus != TrackableBehaviour.Status.EXTENDED_TRACKED)
             {
-                removeKeys.Add(status.TrackableName);
+                removeKeys.Add(trackable.TrackableName);
             }
         }
 
@@ -151,10 +151,10 @@ public class MultiModelManager : UnitySingleton<MultiModelManager>
 
     GameObject CreateModelObject(string name)
     {
-        GameObject data = Resources.Load(string.Format("{0}/{1}", RootPath, name)) as GameObject;
-        if (data == null) return null;
+        GameObject prefab = Resources.Load(string.Format("{0}/{1}", RootPath, name)) as GameObject;
+        if (prefab == null) return null;
 
-        var modelObject = Instantiate(data) as GameObject;
+        var modelObject = Instantiate(prefab) as GameObject;
         modelObject.name = name;
         // Cached so a later found event reuses this instance instead of loading again.
         allModelObjects.Add(name, modelObject);

@@ -92,7 +92,7 @@ public class PicTextureHelper : UnitySingleton<PicTextureHelper>
     public Color[] GetPointsColor(Texture2D cameraTexture, Vector3 pointTL, Vector3 pointBR, int width, int height)
     {
         // Rows follow Z and columns follow X, filled row by row to match SetPixels order.
-        Color[] cs = new Color[width * height];
+        Color[] colors = new Color[width * height];
 
         var index = 0;
 
@@ -113,13 +113,13 @@ public class PicTextureHelper : UnitySingleton<PicTextureHelper>
                 //根据目标图的宽高比换算成在ImageTarget中的点
                 var p = pointTL + new Vector3(j * px, 0, i * pz);
                 //根据点取值
-                cs[index] = GetPointColor(cameraTexture, p);
+                colors[index] = GetPointColor(cameraTexture, p);
 
                 index++;
             }
         }
 
-        return cs;
+        return colors;
     }
 
     public Color GetPointColor(Texture2D cameraTexture, Vector3 point)
@@ -127,17 +127,17 @@ public class PicTextureHelper : UnitySingleton<PicTextureHelper>
         //将点投射到摄像机屏幕
         var screenPoint = ARMainCamera.WorldToScreenPoint(point);
 
-        var cs_1 = cameraTexture.GetPixel((int)screenPoint.x, (int)screenPoint.y);
+        var bottomLeft = cameraTexture.GetPixel((int)screenPoint.x, (int)screenPoint.y);
 
         // Bilinear filtering: two blends along X on adjacent rows, then one along Y. At x = 10.25,
-        // cs_2 is 75% pixel 10 and 25% pixel 11.
-        var cs_2 = cs_1 + (screenPoint.x - (int)screenPoint.x) * (cameraTexture.GetPixel((int)screenPoint.x + 1, (int)screenPoint.y) - cameraTexture.GetPixel((int)screenPoint.x, (int)screenPoint.y));
+        // bottomRow is 75% pixel 10 and 25% pixel 11.
+        var bottomRow = bottomLeft + (screenPoint.x - (int)screenPoint.x) * (cameraTexture.GetPixel((int)screenPoint.x + 1, (int)screenPoint.y) - cameraTexture.GetPixel((int)screenPoint.x, (int)screenPoint.y));
 
-        var cs_3 = cameraTexture.GetPixel((int)screenPoint.x, (int)screenPoint.y + 1);
+        var topLeft = cameraTexture.GetPixel((int)screenPoint.x, (int)screenPoint.y + 1);
 
-        var cs_4 = cs_3 + (screenPoint.x - (int)screenPoint.x) * (cameraTexture.GetPixel((int)screenPoint.x + 1, (int)screenPoint.y + 1) - cameraTexture.GetPixel((int)screenPoint.x, (int)screenPoint.y + 1));
+        var topRow = topLeft + (screenPoint.x - (int)screenPoint.x) * (cameraTexture.GetPixel((int)screenPoint.x + 1, (int)screenPoint.y + 1) - cameraTexture.GetPixel((int)screenPoint.x, (int)screenPoint.y + 1));
 
-        return cs_2 + (screenPoint.y - (int)screenPoint.y) * (cs_4 - cs_2);
+        return bottomRow + (screenPoint.y - (int)screenPoint.y) * (topRow - bottomRow);
     }
 
 }

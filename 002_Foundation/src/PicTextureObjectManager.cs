@@ -53,9 +53,7 @@ public class PicTextureObjectManager : UnitySingleton<PicTextureObjectManager>
         //记录这个ImageTarget
         CurrentTextureObject = textureObject;
 
-        ImageTargetBehaviour m_ImageTargetBehaviour = textureObject.m_ImageTarget.GetComponent<ImageTargetBehaviour>();
-
-        TargetTexture.Instance.InitTargetTexture(m_ImageTargetBehaviour, textureObject.m_ImageTarget);
+        TargetTexture.Instance.InitTargetTexture(textureObject.m_ImageTarget.GetComponent<ImageTargetBehaviour>(), textureObject.m_ImageTarget);
     }
 
     public void ChangeTexture(Texture textureNew)
