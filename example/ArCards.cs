@@ -1,5 +1,5 @@
 // The AR picture-card part of the example: builds in code what the AR scene would hold, then has the Vuforia
-// stand-in find and lose the cards of the shipped data set (002_Foundation/StreamingAssets/QCAR/Cards.xml).
+// stand-in find and lose the cards of the shipped data set (Assets/StreamingAssets/QCAR/Cards.xml).
 using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -13,7 +13,7 @@ static partial class Program
     static void ArCards()
     {
         Application.streamingAssetsPath = System.IO.Path.GetFullPath(System.IO.Path.Combine(
-            System.IO.Path.GetDirectoryName(Here()), "..", "002_Foundation", "StreamingAssets"));
+            System.IO.Path.GetDirectoryName(Here()), "..", "Assets", "StreamingAssets"));
         foreach (string card in new[] { "Apple", "MiDan" })
         {
             Host.RegisterResource("Model/" + card, new GameObject(card));

@@ -16,7 +16,7 @@ public class TrackingTests
     // given states, Main / Menu (cleans the targets); the AR camera; the image targets of QCAR/Cards.xml.
     static MyTrackableEventManager ArScene(params string[] states)
     {
-        Application.streamingAssetsPath = Path.Combine(Path.GetDirectoryName(Here()), "..", "002_Foundation", "StreamingAssets");
+        Application.streamingAssetsPath = Path.Combine(Path.GetDirectoryName(Here()), "..", "Assets", "StreamingAssets");
         var main = new GameObject("Main");
         main.SetActive(false);
         main.AddComponent<GameStateMediator>().isAutoEnter = true;
